@@ -1,0 +1,113 @@
+using System;
+using Assets.NordeDor.Unity.Framework.Ads.Interfaces;
+using GoogleMobileAds.Api;
+using Assets.Ads.Models;
+using Assets.Ads.AdEngines;
+
+namespace Assets.Ads.AdUnits.Applovin
+{
+		public class AppLovinRewardedVideoAdUnit : AdUnit, IRewardedVideoUnit
+		{
+				public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad = delegate(object a, AdFailedToLoadEventArgs b) {
+		};
+				public event EventHandler<EventArgs> OnAdLoaded = delegate(object a, EventArgs b) {
+		};
+				public event EventHandler<EventArgs> OnAdOpening = delegate(object a, EventArgs b) {
+		};
+				public event EventHandler<EventArgs> OnAdClosed = delegate(object a, EventArgs b) {
+		};
+				public event EventHandler<EventArgs> OnAdLeavingApplication = delegate(object a, EventArgs b) {
+		};
+
+				public event EventHandler<AdUnitEventArguments> OnAdShown = delegate(object a, AdUnitEventArguments b) {
+		};
+
+				public event EventHandler<AdUnitRewardEventArguments> OnRewarded = delegate(object a, AdUnitRewardEventArguments b) {
+		};
+
+				private readonly IAppLovinAdEngine _appLovinAdEngine;
+				/// <summary>
+				/// Holds the callback from the last successful Show; it is invoked with true on
+				/// reward.
+				/// </summary>
+				private Action<bool> SIGNAL_VIDEO_RESAULT;
+
+				public const int LOAD_RETRY = 10;
+
+				// LoadCount
+				private int m_loads;
+
+				public AppLovinRewardedVideoAdUnit (SpecificAdUnit adUnitId, IAdEngineFactory adEngineFactory) : base (adUnitId)
+				{
+						_appLovinAdEngine = adEngineFactory.GetAppLovin ();
+				}
+
+				public string GetUnitId ()
+				{
+						return "";
+				}
+
+				public bool IsReady ()
+				{
+						CheckInitialised ();
+						return _appLovinAdEngine.IsIncentInterstitialReady ();
+				}
+
+				/// <summary>
+				/// Only closed, loaded and reward events are forwarded; the setup argument is not
+				/// used.
+				/// </summary>
+				public void SetupUnit (RewardedVideoAdSetup setup)
+				{
+						_initialised = true;
+						_appLovinAdEngine.OnRewardedVideoClosed += (sender, args) => OnAdClosed (this, args);
+						_appLovinAdEngine.OnRewardedVideoLoaded += (sender, args) => OnAdLoaded (this, args);
+						_appLovinAdEngine.OnAdRewarded += OnReward;
+						_appLovinAdEngine.OnRewardedVideoClosed += HandleRewardedVideoClosed;
+				}
+
+				/// <summary>
+				/// Reloads only when no rewarded ad remains ready.
+				/// </summary>
+				private void HandleRewardedVideoClosed (object sender, EventArgs e)
+				{
+						if (!IsReady ()) {
+								Load ();
+						}
+				}
+
+				/// <summary>
+				/// Assumes Show has set a callback; it is never invoked with false from this class.
+				/// </summary>
+				private void OnReward (object sender, AdRewardEventParams adReward)
+				{
+						SIGNAL_VIDEO_RESAULT (true);
+						OnRewarded (this, new AdUnitRewardEventArguments { _AdUnit = GetUnitSetup (), Amount = adReward.Amount, Type = adReward.Type });
+				}
+
+				public bool Show (Action<bool> callback)
+				{
+						ShowRequest ();
+						if (IsReady ()) {
+								SIGNAL_VIDEO_RESAULT = callback;
+								_appLovinAdEngine.ShowRewardedInterstitial ();
+								OnAdShown (this, new AdUnitEventArguments { _AdUnit = AdUnitId });
+								// Resets the load counter on each successful show.
+								m_loads = 0;
+								return true;
+						}
+						Load ();
+						return false;
+				}
+
+				protected override IAdEngine GetEngine ()
+				{
+						return _appLovinAdEngine;
+				}
+
+				protected override void SpecificLoad ()
+				{
+						_appLovinAdEngine.LoadRewardedInterstitial ();
+				}
+		}
+}
