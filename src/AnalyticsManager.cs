@@ -192,6 +192,7 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
                                          AdPosition = AdUnitPosition.Bottom,
                                          AdSize = GetBannerSize(unit)
                                      });
+            SetHandlers(adUnit);
             adUnit.Load();
         }
     }
@@ -205,6 +206,7 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
                                      {
                                          AdUnitId = unit.UnitId
                                      });
+            SetHandlers(adUnit);
             adUnit.Load();
         }
         return adUnit;
@@ -220,7 +222,9 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
                             AdUnitId = unit.UnitId
                         };
             adUnit.SetupUnit(setup);
+            SetHandlers(adUnit);
             adUnit.Load();
+            adUnit.OnRewarded += (sender, args) => OnAdRewarded(adUnit, args);
         }
         return adUnit;
     }

@@ -124,6 +124,7 @@ public class Level : MonoBehaviour
         if(revealed - delta >= PairsPerStar())
         {
             Vector3 target = LevelScreen.Instance.m_LevelProgress.transform.Find("Star").position;
+            LevelScreen.Instance.m_LevelProgress.StartCoroutine(LevelScreen.Instance.m_LevelProgress.FlyStar_Coroutine(position, target));
             Revealed = revealed;
             Stars = RevealedToStars();
 

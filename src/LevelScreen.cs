@@ -432,6 +432,8 @@ public class LevelScreen : View, IPointerDownHandler, IPointerUpHandler
             // One random config is picked per pair; cCircles must be non-empty or Random.Range(0,
             // 0) returns 0 and indexing fails.
             CCircleConfigs configToUse = cCircles[UnityEngine.Random.Range(0, cCircles.Count)];
+            foreach (SpriteSheet spriteSheet in spriteSheets)
+                spriteSheet.SetSettings(configToUse.m_Sprites, configToUse._Fps, configToUse.rotOffsetRange);
         }
     }
     #endregion

@@ -47,6 +47,10 @@ public class TestingScene : MonoBehaviour
             _Bundle = AdsHelper.Instance._Bundle;
             // The same factory object is passed to the helper and used for the units built below.
             AdsHelper.Instance.SetFactory(_adEngineFactory);
+            AdsHelper.Instance.Banner.OnSizeChanged += BannerOnOnSizeChanged;
+            AdsHelper.Instance.Banner.OnShowRequest += OnShownRequest;
+            AdsHelper.Instance.Interstitial.OnShowRequest += OnShownRequest;
+            AdsHelper.Instance.RewardedVideo.OnShowRequest += OnShownRequest;
             AdsHelper.SetupAdNetworks(_adEngineFactory, AdsHelper.Instance._IdSettings, _Bundle);
             _adEngineFactory.GetTapjoy().OnEngineInitialised += HandleTapjoyConnectSuccess;
             _adEngineFactory.GetAdColony().OnEngineInitialised += AdsOnOnConfigurationCompleted;

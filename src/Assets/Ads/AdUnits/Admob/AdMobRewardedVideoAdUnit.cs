@@ -78,15 +78,15 @@ namespace Assets.Ads.AdUnits.Admob
 				}
 
 				/// <summary>
-				/// Reports watched only if a reward arrived since Show set SHOWING; a close without
-				/// reward reports false.
+				/// Reports to the callback stored by Show: watched only if a reward arrived since
+				/// Show set SHOWING; a close without reward reports false.
 				/// </summary>
 				private void HandleRewardBasedVideoClosed (object sender, EventArgs e)
 				{
 						if (m_RewardedState == REWARDED) {
-								AnalyticsManager.Instance.VideoShow (true);
+								SIGNAL_VIDEO_RESAULT (true);
 						} else {
-								AnalyticsManager.Instance.VideoShow (false);
+								SIGNAL_VIDEO_RESAULT (false);
 						}
 						// Reset before the reload so the next show starts from a clean state.
 						m_RewardedState = CLOSE;
