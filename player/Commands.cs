@@ -104,6 +104,8 @@ namespace Player
                 if (label != null && t.parent != null && t.parent.GetComponent<Button>() != null) return;
                 if (button != null) label = t.GetComponentInChildren<Text>();
                 text.Append(' ', depth * 2).Append(t.name);
+                if (t.parent == null) text.Append(' ').Append(((RectTransform)t).rect.size).Append(" at ").Append(t.position);
+                if (image != null && image.sprite != null) text.Append(" <").Append(image.sprite.name).Append('>');
                 if (button != null) text.Append(button.interactable ? " [button]" : " [button, off]");
                 if (image != null && image.fillAmount < 1f) text.Append(" fill=").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 if (label != null) text.Append(" \"").Append(label.text).Append('"');
