@@ -114,14 +114,14 @@ public class LevelSelector : MonoBehaviour
         // Set total progress view to not include unacknowleged stars.
         sender.GuiSetGlobalProgress(SpotIt.GetTotalStars() - starsGained);
 
-        // Hide all stars.
-        for (int i = 0; i < StarsCompleted; i++)
+        // Hide the stars gained since the last show.
+        for (int i = StarsCompleted - starsGained; i < StarsCompleted; i++)
             m_StarsGo.transform.GetChild(i).gameObject.SetActive(false);
 
         // Stars are revealed one second apart, scaling up from 0.
         for (int i = 0; i < starsGained; i++)
         {
-            Transform star = m_StarsGo.transform.GetChild(i);
+            Transform star = m_StarsGo.transform.GetChild(StarsCompleted - starsGained + i);
             star.gameObject.SetActive(true);
             star.DOScale(0.0f, 1.0f).SetEase(Ease.OutBack).From().SetDelay(i * 1.0f).OnComplete(() =>
             {

@@ -27,6 +27,7 @@ namespace Tests
             Assert.Equal(SpotIt.GetLevel(0).StarsToRevealed(stars), (int)Saved["LevelsData"][0]["progress"]);
             app.Do("back", "wait 3");
             Assert.Contains("Stars \"" + stars + "\"", app.Show());
+            for (int i = 1; i <= 3; i++) Assert.Equal(i <= stars, Shown("LevelBotton-0/Stars/Star" + i));
         }
 
         [Fact]
