@@ -23,12 +23,9 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        public void PlayOneShot(AudioClip clip)
         {
-            if (clip != null && isActiveAndEnabled && AudioListener.volume * volume * volumeScale > 0f)
+            if (clip != null && isActiveAndEnabled && AudioListener.volume > 0f)
                 Console.WriteLine("[sound] " + clip.name);
         }
     }
@@ -45,7 +42,6 @@ namespace UnityEngine
         public Shader shader;
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-        public Material(Material source) : this(source.shader) { foreach (var v in source.m_Values) m_Values[v.Key] = v.Value; }
 
         public void SetFloat(string name, float value) { m_Values[name] = value; }
         public void SetColor(string name, Color value) { m_Values[name] = value; }
@@ -68,28 +64,18 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+            return new Sprite { name = texture != null ? texture.name : "" };
         }
     }
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public Material sharedMaterial;
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
     }
 
-    public sealed class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-    }
+    public sealed class SpriteRenderer : Renderer { }
 
     public sealed class ParticleSystem : Component
     {
@@ -116,7 +102,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -135,11 +120,6 @@ namespace UnityEngine
         {
             float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
         public float Evaluate(float time)
@@ -179,8 +159,6 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text;
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
     }
 
     public class GUIStyle

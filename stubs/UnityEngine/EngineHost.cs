@@ -33,7 +33,7 @@ namespace UnityEngine
         static EngineHost() { ReadSettings(); }
 
         /// <summary>Reads the device settings from the environment, with plain defaults.</summary>
-        public static void ReadSettings()
+        static void ReadSettings()
         {
             string[] screen = Env("PLAYER_SCREEN", "1280x720").Split('x');
             ScreenWidth = int.Parse(screen[0]);
@@ -97,7 +97,7 @@ namespace UnityEngine
             foreach (var root in s_Roots.ToArray()) Activate(root);
         }
 
-        public static void UnloadScene()
+        static void UnloadScene()
         {
             foreach (var root in s_Roots.ToArray()) DestroyNow(root);
             s_PendingDestroy.Clear();
@@ -157,7 +157,7 @@ namespace UnityEngine
             var camera = Camera.main;
             Vector3 screen = camera != null ? camera.WorldToScreenPoint(go.transform.position) : new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
             Input.mousePosition = screen;
-            var data = new PointerEventData(EventSystem.current) { position = screen, pressPosition = screen, clickCount = 1 };
+            var data = new PointerEventData(EventSystem.current) { position = screen };
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
@@ -384,11 +384,6 @@ namespace UnityEngine
             return s_Invokes.Any(i => i.Item1 == mb && i.Item2 == name);
         }
 
-        internal static void CancelInvoke(MonoBehaviour mb, string name)
-        {
-            s_Invokes.RemoveAll(i => i.Item1 == mb && i.Item2 == name);
-        }
-
         /// <summary>Instantiate: the object tree of a GameObject (or of a component's GameObject) with
         /// new components whose serialized fields are copied, references inside the tree pointing at the
         /// copies; runtime listeners and non-serialized state are not copied.</summary>
@@ -411,7 +406,6 @@ namespace UnityEngine
             var go = new GameObject(source.name, source.m_Transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             s_Roots.Remove(go);
             go.m_ActiveSelf = source.m_ActiveSelf;
-            go.tag = source.tag;
             map[source] = go;
             map[source.m_Transform] = go.m_Transform;
             foreach (var c in source.m_Components.Where(c => !(c is Transform)))

@@ -32,10 +32,7 @@ namespace UnityEngine
 
         /// <summary>Deferred to the end of the frame, or t seconds of game time later.</summary>
         public static void Destroy(Object obj, float t = 0f) { EngineHost.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
-
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -49,8 +46,6 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
         internal Transform m_Transform;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -67,7 +62,6 @@ namespace UnityEngine
 
         public Transform transform { get { return m_Transform; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
-        public string tag = "Untagged";
 
         public bool activeInHierarchy
         {
@@ -99,7 +93,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return m_Components.OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return m_Components.FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -121,16 +114,6 @@ namespace UnityEngine
             foreach (var child in go.m_Transform.m_Children)
                 Collect(child.m_GameObject, includeInactive, result);
         }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-            {
-                var c = t.m_GameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
     }
 
     public class Component : Object
@@ -140,14 +123,10 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.m_Transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -185,11 +164,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) { routine.m_Done = true; m_Coroutines.Remove(routine); }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in m_Coroutines) c.m_Done = true;
@@ -198,13 +172,11 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time); }
         public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-        public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
     }
 
     public interface ISerializationCallbackReceiver

@@ -16,14 +16,10 @@ namespace UnityEngine
 
         internal Transform() { }
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
+        public Transform parent { get { return m_Parent; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
         public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
-
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -71,8 +67,6 @@ namespace UnityEngine
             set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 position
         {
             get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }
@@ -105,7 +99,6 @@ namespace UnityEngine
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
         public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
         public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
 
         public Rect rect
         {

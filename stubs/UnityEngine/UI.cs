@@ -8,7 +8,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase { }
 
@@ -24,21 +23,6 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (var call in m_Calls.ToArray()) call();
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (var call in m_Calls.ToArray()) call(arg0);
         }
     }
 }
@@ -73,8 +57,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 pressPosition;
-        public int clickCount;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -94,7 +76,7 @@ namespace UnityEngine.EventSystems
             for (var t = root.transform; t != null; t = t.parent)
             {
                 var handlers = new List<T>();
-                foreach (var c in t.gameObject.GetComponents<Component>())
+                foreach (var c in t.gameObject.m_Components)
                     if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)) handlers.Add((T)(object)c);
                 if (handlers.Count == 0) continue;
                 foreach (var h in handlers) EngineHost.Guard(() => functor(h, eventData));
@@ -113,20 +95,17 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         [SerializeField] float m_FillAmount = 1f;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
     }
@@ -136,7 +115,7 @@ namespace UnityEngine.UI
         public int fontSizeUsedForBestFit;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
