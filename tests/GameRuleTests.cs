@@ -30,6 +30,19 @@ namespace Tests
             for (int i = 1; i <= 3; i++) Assert.Equal(i <= stars, Shown("LevelBotton-0/Stars/Star" + i));
         }
 
+        /// <summary>An overloaded banner is shown again by one retry 16 s later, however often the
+        /// overload is reported meanwhile (after the two start-up shows at 8 and 16 s).</summary>
+        [Fact]
+        public void BannerRetry_OverloadSchedulesOneShowSixteenSecondsLater()
+        {
+            using var app = new Launch("game");
+            app.Do("wait 17");
+            AnalyticsManager.Instance.OnOverloaded(null, System.EventArgs.Empty);
+            AnalyticsManager.Instance.OnOverloaded(null, System.EventArgs.Empty);
+            Assert.DoesNotContain("Showing Banner Cascade", app.Do("wait 15.9"));
+            Assert.Equal(1, Count(app.Do("wait 0.2"), "Showing Banner Cascade"));
+        }
+
         [Fact]
         public void Hints_LastOneHidesBadgeThenButtonAsksVideoAndSkippedGivesNothing()
         {
