@@ -322,7 +322,8 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
 		try
 		{
 			SpecificAdUnit specificAdUnit = sender as SpecificAdUnit;
-			unit = specificAdUnit;
+			if (specificAdUnit != null)
+				unit = specificAdUnit;
 		}
 		catch(Exception)
 		{
@@ -350,7 +351,8 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
 		try
 		{
 			SpecificAdUnit specificAdUnit = sender as SpecificAdUnit;
-			unit = specificAdUnit;
+			if (specificAdUnit != null)
+				unit = specificAdUnit;
 		}
 		catch(Exception)
 		{

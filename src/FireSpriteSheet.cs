@@ -256,8 +256,12 @@ public class FireSpriteSheet : MonoBehaviour
 		if (ForceMaterial == null) 
 		{
 			ActiveChange = true;
-			// A fresh material for each enable; any temp material from a previous enable is not
-			// destroyed here.
+			// A fresh material for each enable; the temp material from a previous enable is
+			// destroyed first.
+			if(tempMaterial != null)
+			{
+				DestroyImmediate (tempMaterial);
+			}
 			tempMaterial = new Material(Shader.Find(shader)) as Material;
 			tempMaterial.hideFlags = HideFlags.None;
 

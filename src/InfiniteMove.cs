@@ -89,6 +89,7 @@ public class InfiniteMove:UpdateInEditor
         if (m_Inicialized != null) {
             m_RendererWrapper.SetMaterial(SharedMST.Instance.MATERIAL_DEFAULT_NORMAL);
             m_RendererWrapper = null;
+            DestroyImmediate(m_Material);
         }
     }
     protected override void OnDisable()

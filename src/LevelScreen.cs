@@ -546,6 +546,9 @@ public class LevelScreen : View, IPointerDownHandler, IPointerUpHandler
 
     private void OnLevelSucceed(string ID, int starsGained)
     {
+        // Update session stars.
+        m_SessionStars++;
+
         // The summary shows only once the level holds all stars; every success still adds to the
         // session count.
         if (m_CurrnetLevel.Stars == SpotIt.MAX_STARS_PER_LEVEL)
@@ -564,9 +567,6 @@ public class LevelScreen : View, IPointerDownHandler, IPointerUpHandler
             int index = UnityEngine.Random.Range(0, m_SuccessSounds.Length);
             Frontend.PlayOneShot(m_SuccessSounds[index]);
         }
-
-        // Update session stars.
-        m_SessionStars++;
     }
 
     private void OnReveal()

@@ -121,19 +121,23 @@ public class LevelSelector : MonoBehaviour
         // Stars are revealed one second apart, scaling up from 0.
         for (int i = 0; i < starsGained; i++)
         {
+            // Stars shown once this one is in, kept per star for its callback.
+            int shown = i + 1;
             Transform star = m_StarsGo.transform.GetChild(StarsCompleted - starsGained + i);
             star.gameObject.SetActive(true);
             star.DOScale(0.0f, 1.0f).SetEase(Ease.OutBack).From().SetDelay(i * 1.0f).OnComplete(() =>
             {
-                // The loop variable is captured by the closure, so every callback sees i after the
-                // loop ends, equal to starsGained.
-                int progress = SpotIt.GetTotalStars() - (starsGained - i);
+                int progress = SpotIt.GetTotalStars() - (starsGained - shown);
                 StartCoroutine(DynMatAnimate(star.GetComponent<DynamicMaterialAnimator>(), 0.4f));
                 star.GetChild(0).gameObject.SetActive(true);
                 sender.GuiSetGlobalProgress(progress);
 
-                sender.GuiSetGlobalProgress(SpotIt.GetTotalStars());
-                SkipRefresh = false;
+                // The last star ends the animation.
+                if (shown == starsGained)
+                {
+                    sender.GuiSetGlobalProgress(SpotIt.GetTotalStars());
+                    SkipRefresh = false;
+                }
             });
         }
     }

@@ -15,14 +15,14 @@ public class ScreenBoxManager
     public ScreenBoxManager()
     {
         // The object is not marked persistent, so a scene change destroys it while m_Instance
-        // still refers to it.
+        // still refers to it; Init then builds a new one.
         var obj = new GameObject("~DynamicDebug");
         m_GuiLayerView = obj.AddComponent<ScreenBox>();
     }
 
     public static ScreenBoxManager Init()
     {
-        if (m_Instance == null)
+        if (m_Instance == null || m_Instance.m_GuiLayerView == null)
             m_Instance = new ScreenBoxManager();
         return m_Instance;
     }

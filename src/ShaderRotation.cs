@@ -72,6 +72,8 @@ public class ShaderRotation : UpdateInEditor
 
     private void OnDestroy() {
         m_Inicialized = false;
+        if (m_Material != null)
+            DestroyImmediate(m_Material);
     }
     protected override void OnDisable() {
         base.OnDisable();

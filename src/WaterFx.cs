@@ -89,6 +89,7 @@ public class WaterFx : UpdateInEditor
         if (m_Inicialized != null) {
             m_RendererWrapper.SetMaterialDefault();
             m_RendererWrapper = null;
+            DestroyImmediate(m_material);
             m_material = null;
         }
         m_Inicialized = null;
@@ -101,7 +102,7 @@ public class WaterFx : UpdateInEditor
 
     public Color Color {
         get { return _Color;}
-        set { SetColor(value);}
+        set { _Color = value; SetColor(value);}
     }
 
     public void SetBrightness(float value) 

@@ -51,6 +51,17 @@ namespace Tests
             Assert.NotEqual("changed", a.AdUnits[0].UnitId);
             Assert.Empty(s.GetNetworkAdUnits(AdNetwork.Unity, "bundleC").AdUnits);
             Assert.DoesNotContain(s.GetAdUnits("bundleA"), u => u.Network == AdNetwork.Unity);
+
+            // With no bundle yet, the first one copies the settings that have no bundle id.
+            var network = ScriptableObject.CreateInstance<AdNetworkSettings>();
+            network.Network = AdNetwork.AdMob;
+            network.Enabled = true;
+            network.NewBundleSettings("");
+            network.GetBundleSettings<AdMobBundleSettings>("").AppId = "template";
+            var first = ScriptableObject.CreateInstance<Assets.Ads.Scriptableobjects.AdIdSettings>();
+            first._AdNetworkSettings = new List<AdNetworkSettings> { network };
+            first.AddBundle("bundle1");
+            Assert.Equal("template", first.GetBundleSettings<AdMobBundleSettings>(AdNetwork.AdMob, "bundle1").AppId);
         }
 
         [Fact]

@@ -16,6 +16,8 @@ namespace Tests
             Assert.Contains("[box] AppLovin interstitial", app.Show());
             Assert.Contains("AdsTest: Ad rewarded Name: UnityVideo", app.Do("wait 4", "click UnityVideo", "wait 4"));
             Assert.Contains("Message \"Video showed rewarded True\"", app.Show());
+            app.Do("click AppLovinVideo", "click Skip ad");
+            Assert.Contains("Message \"Video showed rewarded False\"", app.Show());
         }
 
         [Fact]

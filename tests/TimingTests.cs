@@ -45,6 +45,17 @@ namespace Tests
             EngineHost.Run(2f);
             engine.Update();
             Assert.Equal(new[] { "a", "b" }, log);
+
+            TimeoutElement later = engine.Add(5f, () => log.Add("later"));
+            TimeoutElement repeating = engine.Add(1f, () => log.Add("repeat"), 5);
+            engine.Add(0.5f, () => engine.Remove(later));
+            EngineHost.Run(1.1f);
+            engine.Update();
+            engine.Remove(repeating);
+            EngineHost.Run(6f);
+            engine.Update();
+            engine.Update();
+            Assert.Equal(new[] { "a", "b", "repeat" }, log);
         }
 
         [Fact]
@@ -73,10 +84,12 @@ namespace Tests
             Assert.False(TimeManager.Instance.IsExist("other"));
         }
 
-        [Fact]
-        public void L4_TimingWrapperPlaysItsCurveOnceThenSignalsCompletionOnce()
+        [Theory]
+        [InlineData(0f)]
+        [InlineData(1f)]
+        public void L4_TimingWrapperPlaysItsCurveOnceThenSignalsCompletionOnce(float sequenceDelay)
         {
-            var timing = new W { _AnimationType = W.ANIMATION_TYPE.LINEAR, _Repeats = 1 };
+            var timing = new W { _AnimationType = W.ANIMATION_TYPE.LINEAR, _Repeats = 1, _TimesSequenceDelay = sequenceDelay };
             int completed = 0;
             timing.COMPLETED_ANIMATION.AddListener(() => completed++);
             timing.OnEnable();

@@ -32,6 +32,7 @@ namespace UnityEngine
 
         /// <summary>Deferred to the end of the frame, or t seconds of game time later.</summary>
         public static void Destroy(Object obj, float t = 0f) { EngineHost.ScheduleDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object

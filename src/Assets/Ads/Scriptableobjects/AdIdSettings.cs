@@ -25,7 +25,6 @@ namespace Assets.Ads.Scriptableobjects
 
         public void AddBundle(string adBundle)
         {
-            _Bundles.Add(adBundle);
             if (_Bundles.Count > 0)
             {
                 //Use first setting as a tamplate
@@ -36,6 +35,7 @@ namespace Assets.Ads.Scriptableobjects
             {
                 _AdNetworkSettings.ForEach(x => x.NewBundleSettings(adBundle));
             }
+            _Bundles.Add(adBundle);
         }
 
         public void ChangeBundle(string adBundle, string newValue)

@@ -28,9 +28,12 @@ namespace Assets.Ads.AdUnits.Applovin
 				private readonly IAppLovinAdEngine _appLovinAdEngine;
 				/// <summary>
 				/// Holds the callback from the last successful Show; it is invoked with true on
-				/// reward.
+				/// reward, or with false when the video closes without one.
 				/// </summary>
 				private Action<bool> SIGNAL_VIDEO_RESAULT;
+
+				// Set by a reward, cleared when the video closes.
+				private bool m_rewarded;
 
 				public const int LOAD_RETRY = 10;
 
@@ -71,16 +74,21 @@ namespace Assets.Ads.AdUnits.Applovin
 				/// </summary>
 				private void HandleRewardedVideoClosed (object sender, EventArgs e)
 				{
+						if (!m_rewarded) {
+								SIGNAL_VIDEO_RESAULT (false);
+						}
+						m_rewarded = false;
 						if (!IsReady ()) {
 								Load ();
 						}
 				}
 
 				/// <summary>
-				/// Assumes Show has set a callback; it is never invoked with false from this class.
+				/// Assumes Show has set a callback.
 				/// </summary>
 				private void OnReward (object sender, AdRewardEventParams adReward)
 				{
+						m_rewarded = true;
 						SIGNAL_VIDEO_RESAULT (true);
 						OnRewarded (this, new AdUnitRewardEventArguments { _AdUnit = GetUnitSetup (), Amount = adReward.Amount, Type = adReward.Type });
 				}

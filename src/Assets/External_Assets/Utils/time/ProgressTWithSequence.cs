@@ -31,7 +31,8 @@ namespace Assets.External_Assets.Utils.time
         {
             m_animProgress.Reset(resetFirstDelay);
             m_cRepeatAnimationSequence = m_repeatAnimationSequence;
-            m_cDelayOnAnimationSequence = m_delayOnAnimationSequence;
+            // Only a sequence that is followed by another waits the delay.
+            m_cDelayOnAnimationSequence = m_cRepeatAnimationSequence > 0 || m_repeatAnimationSequence == -1 ? m_delayOnAnimationSequence : 0;
         }
 
         public float Update(float speed, float deltaTime)
@@ -88,7 +89,7 @@ namespace Assets.External_Assets.Utils.time
         public bool WaitingForSequenceDalay()
         {
             // Also true before the first sequence finishes, because the counter is loaded with the
-            // full delay on Reset.
+            // full delay on Reset when another sequence follows.
             return m_cDelayOnAnimationSequence > 0f;
         }
 

@@ -159,9 +159,8 @@ namespace Nordedor.Framework.Utils.Helpers
             int count = array.Length;
             for (int i = 0; i < count; i++)
             {
-                // Fisher-Yates step. Random.value can equal 1, so index can reach count, which is
-                // one past the end.
-                int index = i + (int)(UnityEngine.Random.value * (float)(count - i));
+                // Fisher-Yates step: index from i to count - 1.
+                int index = i + UnityEngine.Random.Range(0, count - i);
                 T local = array[index];
                 array[index] = array[i];
                 array[i] = local;
@@ -173,7 +172,7 @@ namespace Nordedor.Framework.Utils.Helpers
             int count = list.Count;
             for (int i = 0; i < count; i++)
             {
-                int index = i + (int)(UnityEngine.Random.value * (float)(count - i));
+                int index = i + UnityEngine.Random.Range(0, count - i);
                 T local = list[index];
                 list[index] = list[i];
                 list[i] = local;

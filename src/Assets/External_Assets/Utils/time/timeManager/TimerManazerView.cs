@@ -20,6 +20,11 @@ namespace Assets.External_Assets.Utils.time.timeManager
             RefreshView();
         }
 
+        void OnDestroy()
+        {
+            TimeManager.Instance.SignalTimeManagerChanged.RemoveListener(RefreshView);
+        }
+
         private void RefreshView()
         {
             ExpiredItems = TimeManager.Instance.GetExpiredIds();

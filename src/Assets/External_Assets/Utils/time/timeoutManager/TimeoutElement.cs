@@ -5,9 +5,10 @@ using UnityEngine.SceneManagement;
 namespace Assets.External_Assets.Utils.time.timeoutManager
 {
 	/// <summary>
-	/// Value type: a copy read from a collection does not update the stored element.
+	/// Reference type: the element that Add returns is the one the engine keeps and updates, so
+	/// Remove finds it after it has run.
 	/// </summary>
-	public struct TimeoutElement
+	public class TimeoutElement
 	{
 		public Action _CallBack;
 		public float _Delay;

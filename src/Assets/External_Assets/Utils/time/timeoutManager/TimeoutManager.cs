@@ -35,13 +35,15 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
         public void Remove(TimeoutElement timeoutElement)
         {
             m_sortedList.Remove(timeoutElement);
+            // A repeating element that has just run waits in m_Wait until the next Update.
+            m_Wait.Remove(timeoutElement);
         }
 
         public void Remove(Action action)
         {
             // Removes only the first element with this callback; with none found, Remove gets null
             // and nothing changes.
-            TimeoutElement m_element = m_sortedList.Find(x => x._CallBack == action);
+            TimeoutElement m_element = m_sortedList.Find(x => x._CallBack == action) ?? m_Wait.Find(x => x._CallBack == action);
             Remove(m_element);
         }
 
@@ -60,7 +62,8 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
                 m_Wait.Clear();
             }
 
-            for (int i = m_sortedList.Count - 1; i >= 0; i--)
+            // A callback may remove other elements, so the next index never passes the list's end.
+            for (int i = m_sortedList.Count - 1; i >= 0; i = Math.Min(i - 1, m_sortedList.Count - 1))
             {
                 var element = m_sortedList[i];
                 if (element._ExecuteTime <= Time.time)

@@ -181,6 +181,9 @@ namespace Assets.Main.src.app.utils
 			if (this.m_ParentTransform == null || this._Transforms == null)
 				return;
 
+			// Rebuilt here, as the options or the list may have changed since Awake.
+			this.Init();
+
 			// The font size must be settled before widths are measured, because preferred width
 			// depends on it.
 			FixUnityBugSetFontSizeFromBestFit();
@@ -293,7 +296,7 @@ namespace Assets.Main.src.app.utils
 								// For right-aligned text the rect is moved left by its unused
 								// width. With a width of 100 and text of 40 the offset is -(50 -
 								// 40) = -10.
-								float num5 = -(item.sizeDelta.x * 0.5f - num) - num2;
+								float num5 = -(item.sizeDelta.x * 0.5f - num) + num2;
 								item.anchoredPosition = new Vector3(pointerStart + num5 + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
 							}
 							// Only the text width is added. This must match what GetTotalWidth

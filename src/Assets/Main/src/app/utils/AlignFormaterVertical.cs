@@ -125,6 +125,8 @@ namespace Assets.Main.src.app.utils
 			{
 				return 0f;
 			}
+			// Rebuilt here, as margins or the list may have changed since Awake.
+			this.Init();
 			float height = GetHeight();
 
 			if (this._AlignVertical == 0)
