@@ -132,12 +132,9 @@ public class LevelSelector : MonoBehaviour
                 star.GetChild(0).gameObject.SetActive(true);
                 sender.GuiSetGlobalProgress(progress);
 
-                // The last star ends the animation.
+                // The last star ends the animation; its progress is already the total.
                 if (shown == starsGained)
-                {
-                    sender.GuiSetGlobalProgress(SpotIt.GetTotalStars());
                     SkipRefresh = false;
-                }
             });
         }
     }
