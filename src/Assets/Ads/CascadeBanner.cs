@@ -72,10 +72,9 @@ namespace Assets.Ads
         {
             if (bannerUnit != null)
             {
-                IAdUnit adUnit = bannerUnit;
                 // A failure only triggers a new cascade pass when it comes from the unit currently
                 // on screen; failures of other units are ignored here.
-                if (_currentUnit != null && _currentUnit.GetUnitSetup().Equals(adUnit.GetUnitSetup()))
+                if (_currentUnit != null && _currentUnit.GetUnitSetup().Equals(bannerUnit.GetUnitSetup()))
                 {
                     ShowBanner();
                 }

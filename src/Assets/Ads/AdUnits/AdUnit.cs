@@ -10,8 +10,7 @@ namespace Assets.Ads.AdUnits
 		/// </summary>
 		public abstract class AdUnit
 		{
-				public event EventHandler<AdUnitEventArguments> OnShowRequest = delegate(object a, AdUnitEventArguments b) {
-		};
+				public event EventHandler<AdUnitEventArguments> OnShowRequest = delegate { };
 
 				protected bool _initialised;
 
@@ -43,8 +42,7 @@ namespace Assets.Ads.AdUnits
 						OnShowRequest (this, new AdUnitEventArguments { _AdUnit = AdUnitId });
 				}
 
-				public event EventHandler<AdUnitEventArguments> OnAdLoading = delegate(object a, AdUnitEventArguments b) {
-		};
+				public event EventHandler<AdUnitEventArguments> OnAdLoading = delegate { };
 
 				/// <summary>
 				/// Ensures the engine-ready handler is attached at most once, however often Load is

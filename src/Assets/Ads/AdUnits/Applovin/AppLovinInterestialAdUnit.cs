@@ -8,18 +8,12 @@ namespace Assets.Ads.AdUnits.Applovin
 {
 		public class AppLovinInterestialAdUnit : AdUnit, IInterstitialUnit
 		{
-				public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad = delegate(object a, AdFailedToLoadEventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdLoaded = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdOpening = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdClosed = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdLeavingApplication = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<AdUnitEventArguments> OnAdShown = delegate(object a, AdUnitEventArguments b) {
-		};
+				public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad = delegate { };
+				public event EventHandler<EventArgs> OnAdLoaded = delegate { };
+				public event EventHandler<EventArgs> OnAdOpening = delegate { };
+				public event EventHandler<EventArgs> OnAdClosed = delegate { };
+				public event EventHandler<EventArgs> OnAdLeavingApplication = delegate { };
+				public event EventHandler<AdUnitEventArguments> OnAdShown = delegate { };
 
 				private readonly IAppLovinAdEngine _appLovinAdEngine;
 

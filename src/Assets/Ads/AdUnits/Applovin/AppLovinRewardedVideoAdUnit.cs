@@ -8,22 +8,15 @@ namespace Assets.Ads.AdUnits.Applovin
 {
 		public class AppLovinRewardedVideoAdUnit : AdUnit, IRewardedVideoUnit
 		{
-				public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad = delegate(object a, AdFailedToLoadEventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdLoaded = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdOpening = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdClosed = delegate(object a, EventArgs b) {
-		};
-				public event EventHandler<EventArgs> OnAdLeavingApplication = delegate(object a, EventArgs b) {
-		};
+				public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad = delegate { };
+				public event EventHandler<EventArgs> OnAdLoaded = delegate { };
+				public event EventHandler<EventArgs> OnAdOpening = delegate { };
+				public event EventHandler<EventArgs> OnAdClosed = delegate { };
+				public event EventHandler<EventArgs> OnAdLeavingApplication = delegate { };
 
-				public event EventHandler<AdUnitEventArguments> OnAdShown = delegate(object a, AdUnitEventArguments b) {
-		};
+				public event EventHandler<AdUnitEventArguments> OnAdShown = delegate { };
 
-				public event EventHandler<AdUnitRewardEventArguments> OnRewarded = delegate(object a, AdUnitRewardEventArguments b) {
-		};
+				public event EventHandler<AdUnitRewardEventArguments> OnRewarded = delegate { };
 
 				private readonly IAppLovinAdEngine _appLovinAdEngine;
 				/// <summary>
