@@ -18,8 +18,8 @@ namespace Assets.Ads
     public class CascadeInterestial: CascadeAdBase<IInterstitialUnit>, IInterstitial
     {
         private readonly Func<InterestPosition, Single> _timeConstraintFunction;
-        private const string UNIQ_TIME_ID = "sanceInTimeId";
-        private const string UNIQ_TIME_ID2 = "sanceInTimeId2";
+        private const string SHOW_TIME_ID = "sanceInTimeId";
+        private const string SHOW_REQUEST_TIME_ID = "sanceInTimeId2";
 
         public CascadeInterestial(List<SpecificAdUnit> adUnits, List<String> cascade, IAdEngineFactory engineFactory,
             Func<InterestPosition, Single> timeConstraintFunction) : base(adUnits, cascade, engineFactory)
@@ -44,23 +44,23 @@ namespace Assets.Ads
 
             // This is the default gap in seconds when no constraint function is given; the
             // function can set a gap for each placement.
-            Single timeElapsed = 70.0f;
+            Single timeGap = 70.0f;
             
             if (_timeConstraintFunction != null)
             {
-                timeElapsed = _timeConstraintFunction(placementZone);
+                timeGap = _timeConstraintFunction(placementZone);
             }
 
             // Passing false here resets this timer on success, so requests are reported at most
             // once per gap whether or not an ad shows.
-            if (SanceInTime.Check(UNIQ_TIME_ID2, timeElapsed, 1, false))
+            if (SanceInTime.Check(SHOW_REQUEST_TIME_ID, timeGap, 1, false))
             {
                 ShowRequest();
             }
 
             // Passing true only reads the show timer. It is reset below only when an ad really
             // shows, so a failed pass can be retried on the next call.
-            if (SanceInTime.Check(UNIQ_TIME_ID, timeElapsed, 1, true))
+            if (SanceInTime.Check(SHOW_TIME_ID, timeGap, 1, true))
             {
                 var queue = new Queue<IInterstitialUnit>(_adSetupOrder);
                 bool isShown = false;
@@ -74,7 +74,7 @@ namespace Assets.Ads
 
                 if (isShown)
                 {
-                    SanceInTime.SetExpired(UNIQ_TIME_ID);
+                    SanceInTime.SetExpired(SHOW_TIME_ID);
                 }
                 return isShown;
             }

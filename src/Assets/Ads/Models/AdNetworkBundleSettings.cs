@@ -31,9 +31,9 @@ namespace Assets.Ads.Models
         /// <summary>
         /// Duplicate names are not rejected; GetUnit then returns the first match.
         /// </summary>
-        public void AddUnit(string unitName ,AdType unityType, string unitId)
+        public void AddUnit(string unitName ,AdType unitType, string unitId)
         {
-            AdUnits.Add(new SpecificAdUnit(){Network = Network , Type =  unityType, UnitName = unitName, UnitId = unitId});
+            AdUnits.Add(new SpecificAdUnit(){Network = Network , Type =  unitType, UnitName = unitName, UnitId = unitId});
         }
 
         /// <summary>
@@ -61,8 +61,7 @@ namespace Assets.Ads.Models
         /// </summary>
         protected List<SpecificAdUnit> CloneUnits()
         {
-            var clonedUnits = AdUnits.Select(x => x.Clone()).ToList();
-            return clonedUnits;
+            return AdUnits.Select(x => x.Clone()).ToList();
         }
 
         public abstract AdNetworkBundleSettings Clone();

@@ -66,8 +66,7 @@ namespace Assets.Ads.Models
         public string GetUnitId(string unitName)
         {
             CheckBundleSet();
-            var unit = Settings[BundleId].First(x => x.Key.UnitName.Equals(unitName));
-            return unit.Value;
+            return Settings[BundleId].First(x => x.Key.UnitName.Equals(unitName)).Value;
         }
 
         private void CheckBundleSet()

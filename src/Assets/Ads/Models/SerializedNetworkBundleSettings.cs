@@ -61,20 +61,20 @@ namespace Assets.Ads.Models
         /// Returns null for unknown types or when the matching field was never filled; callers must
         /// handle null entries.
         /// </summary>
-        public static AdNetworkBundleSettings Deserialize(SerializedNetworkBundleSettings settingsToSerialize)
+        public static AdNetworkBundleSettings Deserialize(SerializedNetworkBundleSettings settingsToDeserialize)
         {
-            switch (settingsToSerialize.Type)
+            switch (settingsToDeserialize.Type)
             {
                 case AdNetwork.AdMob:
-                    return settingsToSerialize._admob;
+                    return settingsToDeserialize._admob;
                 case AdNetwork.AdColony:
-                    return settingsToSerialize._adColony;
+                    return settingsToDeserialize._adColony;
                 case AdNetwork.AppLovin:
-                    return settingsToSerialize._AppLovin;
+                    return settingsToDeserialize._AppLovin;
                 case AdNetwork.Unity:
-                    return settingsToSerialize._UnityAds;
+                    return settingsToDeserialize._UnityAds;
                 case AdNetwork.Tapjoy:
-                    return settingsToSerialize._Tapjoy;
+                    return settingsToDeserialize._Tapjoy;
             }
             return null;
         }
@@ -82,8 +82,7 @@ namespace Assets.Ads.Models
         public static SerializedNetworkBundleSettings[] Serialize(List<AdNetworkBundleSettings> settings)
         {
             // Output order matches input order; a null list throws.
-            var serializedSettings = settings.Select(Serialize).ToArray();
-            return serializedSettings;
+            return settings.Select(Serialize).ToArray();
         }
 
         /// <summary>
@@ -91,8 +90,7 @@ namespace Assets.Ads.Models
         /// </summary>
         public static List<AdNetworkBundleSettings> Deserialize(SerializedNetworkBundleSettings[] settings)
         {
-            var serializedSettings = settings.Select(Deserialize).ToList();
-            return serializedSettings;
+            return settings.Select(Deserialize).ToList();
         }
     }
 }

@@ -73,8 +73,7 @@ namespace Assets.Ads.Scriptableobjects
 
         public AdNetworkBundleSettings GetNetworkAdUnits(AdNetwork network, string bundle)
         {
-            var settings = _AdNetworkSettings.First(x => x.Network == network).GetBundleSettings(bundle);
-            return settings;
+            return _AdNetworkSettings.First(x => x.Network == network).GetBundleSettings(bundle);
         }
 
         public List<SpecificAdUnit> GetAdUnits(string bundle)
@@ -92,27 +91,27 @@ namespace Assets.Ads.Scriptableobjects
         /// <summary>
         /// Добавляет юнит с заданными соответствиями
         /// </summary>
-        public void AddAdUnit(SpecificAdUnit unity, Dictionary<string, string> ids)
+        public void AddAdUnit(SpecificAdUnit unit, Dictionary<string, string> ids)
         {
             // Keys are bundle ids and values are the network's unit ids. Each bundle gets its own
             // clone, so editing one bundle's unit leaves the others unchanged.
             foreach (var item in ids)
             {
-                var settings = GetNetworkAdUnits(unity.Network, item.Key);
-                settings.AddUnit(unity.Clone(), item.Value);
+                var settings = GetNetworkAdUnits(unit.Network, item.Key);
+                settings.AddUnit(unit.Clone(), item.Value);
             }
         }
 
         /// <summary>
         /// Удаляет юнит со всех бандлов
         /// </summary>
-        public void RemoveAdUnit(SpecificAdUnit unity)
+        public void RemoveAdUnit(SpecificAdUnit unit)
         {
             // This walks every bundle, so the unit's network needs settings for all of them.
-            foreach (var item in _Bundles)
+            foreach (var bundle in _Bundles)
             {
-                var settings = GetNetworkAdUnits(unity.Network, item);
-                settings.RemoveUnit(unity.UnitName);
+                var settings = GetNetworkAdUnits(unit.Network, bundle);
+                settings.RemoveUnit(unit.UnitName);
             }
         }
     }

@@ -26,13 +26,12 @@ namespace Assets.Ads.Models.Newtworks
         /// </summary>
         public override AdNetworkBundleSettings Clone()
         {
-            var clonedSettings = new AdColonyBundleSettings
+            return new AdColonyBundleSettings
             {
                 Version = Version,
                 AdColonyKey = AdColonyKey,
                 AdUnits = CloneUnits()
             };
-            return clonedSettings;
         }
     }
 }

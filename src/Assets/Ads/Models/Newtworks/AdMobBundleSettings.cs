@@ -18,12 +18,11 @@ namespace Assets.Ads.Models.Newtworks
         /// </summary>
         public override AdNetworkBundleSettings Clone()
         {
-            var clonedSettings = new AdMobBundleSettings
+            return new AdMobBundleSettings
             {
                 AppId = AppId,
                 AdUnits = CloneUnits()
             };
-            return clonedSettings;
         }
     }
 }

@@ -19,12 +19,11 @@ namespace Assets.Ads.Models.Newtworks
         /// </summary>
         public override AdNetworkBundleSettings Clone()
         {
-            var clonedSettings = new AppLovinBundleSettings()
+            return new AppLovinBundleSettings()
             {
                 AppLovinKey = AppLovinKey,
                 AdUnits = CloneUnits()
             };
-            return clonedSettings;
         }
     }
 }

@@ -18,12 +18,11 @@ namespace Assets.Ads.Models.Newtworks
         /// </summary>
         public override AdNetworkBundleSettings Clone()
         {
-            var clonedSettings = new TapjoyBundleSettings
+            return new TapjoyBundleSettings
             {
                 TapjoySDKKey = TapjoySDKKey,
                 AdUnits = CloneUnits()
             };
-            return clonedSettings;
         }
     }
 }

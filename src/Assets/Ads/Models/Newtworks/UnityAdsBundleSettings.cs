@@ -21,12 +21,11 @@ namespace Assets.Ads.Models.Newtworks
         /// </summary>
         public override AdNetworkBundleSettings Clone()
         {
-            var clonedSettings = new UnityAdsBundleSettings
+            return new UnityAdsBundleSettings
             {
                 UnityKey = UnityKey,
                 AdUnits = CloneUnits()
             };
-            return clonedSettings;
         }
     }
 }
