@@ -264,64 +264,64 @@ namespace Assets.Main.src.app.utils
 						if (textWrapper != null && this.m_TextDinamicTransform[textWrapper]._DynamicTextSize)
 						{
 							TextAlignment textAlignment = this.GetTextAlignment(textWrapper);
-							float num = textWrapper.GetPreferredWidth();
+							float textWidth = textWrapper.GetPreferredWidth();
 							// The preferred width is clamped to the rect width, so a long text
 							// never takes up more than its box.
-							if (num >= item.sizeDelta.x)
+							if (textWidth >= item.sizeDelta.x)
 							{
-								num = item.sizeDelta.x;
+								textWidth = item.sizeDelta.x;
 							}
-							float num2 = 0f;
+							float leftMargin = 0f;
 							if (this._MarginFormat)
 							{
-								num2 = this.m_MarginTransform[item]._Left;
+								leftMargin = this.m_MarginTransform[item]._Left;
 							}
 							if (textAlignment == TextAlignment.Left)
 							{
 								// For left-aligned text the visible text starts at the rect's left
 								// edge, so the rect is placed by half its full width.
-								float num3 = item.sizeDelta.x * 0.5f + num2;
-								item.anchoredPosition = new Vector3(pointerStart + num3 + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
+								float offset = item.sizeDelta.x * 0.5f + leftMargin;
+								item.anchoredPosition = new Vector3(pointerStart + offset + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
 							}
 							else if (textAlignment == TextAlignment.Center)
 							{
 								// For centred text the rect is placed by half the text width. The
 								// visible text then starts at pointerStart, however wide the rect
 								// is.
-								float num4 = num * 0.5f + num2;
-								item.anchoredPosition = new Vector3(pointerStart + num4 + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
+								float offset = textWidth * 0.5f + leftMargin;
+								item.anchoredPosition = new Vector3(pointerStart + offset + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
 							}
 							else if (textAlignment == TextAlignment.Right)
 							{
 								// For right-aligned text the rect is moved left by its unused
 								// width. With a width of 100 and text of 40 the offset is -(50 -
 								// 40) = -10.
-								float num5 = -(item.sizeDelta.x * 0.5f - num) + num2;
-								item.anchoredPosition = new Vector3(pointerStart + num5 + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
+								float offset = -(item.sizeDelta.x * 0.5f - textWidth) + leftMargin;
+								item.anchoredPosition = new Vector3(pointerStart + offset + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
 							}
 							// Only the text width is added. This must match what GetTotalWidth
 							// counts, or centre and right alignment drift.
-							pointerStart += num;
+							pointerStart += textWidth;
 						}
 						else
 						{
-							float num6 = item.sizeDelta.x * 0.5f;
+							float offset = item.sizeDelta.x * 0.5f;
 							if (this._MarginFormat)
 							{
-								num6 += this.m_MarginTransform[item]._Left;
+								offset += this.m_MarginTransform[item]._Left;
 							}
-							item.anchoredPosition = new Vector3(pointerStart + num6 + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
+							item.anchoredPosition = new Vector3(pointerStart + offset + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
 							pointerStart += item.sizeDelta.x;
 						}
 					}
 					else
 					{
-						float num7 = item.sizeDelta.x * 0.5f;
+						float offset = item.sizeDelta.x * 0.5f;
 						if (this._MarginFormat)
 						{
-							num7 += this.m_MarginTransform[item]._Left;
+							offset += this.m_MarginTransform[item]._Left;
 						}
-						item.anchoredPosition = new Vector3(pointerStart + num7 + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
+						item.anchoredPosition = new Vector3(pointerStart + offset + this._ShiftX, this._CenterAlign ? this._ShiftY : item.anchoredPosition.y, item.localPosition.z);
 						pointerStart += item.sizeDelta.x;
 					}
 					if (this._MarginFormat)
@@ -339,7 +339,7 @@ namespace Assets.Main.src.app.utils
 		/// </summary>
 		private float GetTotalWidth()
 		{
-			float num = 0f;
+			float totalWidth = 0f;
 			for (int i = 0; i < this._Transforms.Count; i++)
 			{
 				RectTransform rectTransform = this._Transforms[i];
@@ -347,33 +347,33 @@ namespace Assets.Main.src.app.utils
 				{
 					if (this._MarginFormat)
 					{
-						float num2 = this.m_MarginTransform[rectTransform]._Left + this.m_MarginTransform[rectTransform]._Right;
-						num += num2;
+						float margins = this.m_MarginTransform[rectTransform]._Left + this.m_MarginTransform[rectTransform]._Right;
+						totalWidth += margins;
 					}
 					if (this._DynamicText)
 					{
 						TextWrapper textWrapper = this.m_TextTransform.ContainsKey(rectTransform) ? this.m_TextTransform[rectTransform] : null;
 						if (textWrapper != null && this.m_TextDinamicTransform[textWrapper]._DynamicTextSize)
 						{
-							float num3 = textWrapper.GetPreferredWidth();
-							if (num3 >= rectTransform.sizeDelta.x)
+							float textWidth = textWrapper.GetPreferredWidth();
+							if (textWidth >= rectTransform.sizeDelta.x)
 							{
-								num3 = rectTransform.sizeDelta.x;
+								textWidth = rectTransform.sizeDelta.x;
 							}
-							num += num3;
+							totalWidth += textWidth;
 						}
 						else
 						{
-							num += rectTransform.sizeDelta.x;
+							totalWidth += rectTransform.sizeDelta.x;
 						}
 					}
 					else
 					{
-						num += rectTransform.sizeDelta.x;
+						totalWidth += rectTransform.sizeDelta.x;
 					}
 				}
 			}
-			return num;
+			return totalWidth;
 		}
 
 		private TextAlignment GetTextAlignment(TextWrapper textWrapper)

@@ -173,10 +173,10 @@ namespace Assets.Main.src.app.utils
 				RectTransform item = this._Transforms[i];
 				if (item.gameObject.activeSelf)
 				{
-					float num3 = item.sizeDelta.y * 0.5f;
+					float offset = item.sizeDelta.y * 0.5f;
 					if (this._MarginFormat)
 					{
-						num3 += this.m_MarginTransform[item]._Top;
+						offset += this.m_MarginTransform[item]._Top;
 					}
 
 					float x = 0;
@@ -197,7 +197,7 @@ namespace Assets.Main.src.app.utils
 					}
 
 
-					item.anchoredPosition = new Vector3(x + this._ShiftX, pointerStartY - num3 + this._ShiftY, item.localPosition.z);
+					item.anchoredPosition = new Vector3(x + this._ShiftX, pointerStartY - offset + this._ShiftY, item.localPosition.z);
 					pointerStartY -= item.sizeDelta.y;
 					if (this._MarginFormat)
 					{
@@ -211,7 +211,7 @@ namespace Assets.Main.src.app.utils
 
 		public float GetHeight()
 		{
-			float num = 0f;
+			float height = 0f;
 			for (int i = 0; i < this._Transforms.Count; i++)
 			{
 				RectTransform rectTransform = this._Transforms[i];
@@ -219,15 +219,15 @@ namespace Assets.Main.src.app.utils
 				{
 					if (this._MarginFormat)
 					{
-						float num2 = this.m_MarginTransform[rectTransform]._Top + this.m_MarginTransform[rectTransform]._Bottom;
-						num += num2;
+						float margins = this.m_MarginTransform[rectTransform]._Top + this.m_MarginTransform[rectTransform]._Bottom;
+						height += margins;
 					}
-					num += rectTransform.sizeDelta.y;
+					height += rectTransform.sizeDelta.y;
 				}
 			}
 			// Adds a gap between each pair of active children. With one active child nothing is
 			// added; with none, Count - 1 makes this subtract one _Space.
-			return this._Space != 0 ? num + (this._Space * (Enumerable.Count(_Transforms, (x) => x.gameObject.activeSelf) - 1)) : num;
+			return this._Space != 0 ? height + (this._Space * (Enumerable.Count(_Transforms, (x) => x.gameObject.activeSelf) - 1)) : height;
 		}
 	}
 }

@@ -16,35 +16,35 @@ namespace Assets.Main.src.app.utils
 			if (this._Enabled)
 			{
 				Transform[] componentsInChildren = base.GetComponentsInChildren<Transform>(true);
-				List<Transform> list = new List<Transform>();
+				List<Transform> children = new List<Transform>();
 				for (int i = 0; i < componentsInChildren.Length; i++)
 				{
-					Transform transform = componentsInChildren[i];
+					Transform child = componentsInChildren[i];
 					// Only direct children that are not in the ignore list are placed, in
 					// hierarchy order.
-					if (transform.parent == base.gameObject.transform && this.IndexOf(this._IgnoreListTransforms, transform) == -1)
+					if (child.parent == base.gameObject.transform && this.IndexOf(this._IgnoreListTransforms, child) == -1)
 					{
-						list.Add(transform);
+						children.Add(child);
 					}
 				}
-				float num = 0f;
+				float offsetX = 0f;
 				if (this._CenterX)
 				{
-					int num2 = list.Count;
+					int columns = children.Count;
 					// The centring uses the width of a full row. With 5 items, 3 columns and
-					// spacing 10, num = -15 + 5 = -10, so columns sit at -10, 0 and 10.
-					if (list.Count >= this._ItemsWidth)
+					// spacing 10, offsetX = -15 + 5 = -10, so columns sit at -10, 0 and 10.
+					if (children.Count >= this._ItemsWidth)
 					{
-						num2 = this._ItemsWidth;
+						columns = this._ItemsWidth;
 					}
-					num -= num2 * this._SpaceWidth * 0.5f;
-					num += this._SpaceWidth * 0.5f;
+					offsetX -= columns * this._SpaceWidth * 0.5f;
+					offsetX += this._SpaceWidth * 0.5f;
 				}
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < children.Count; j++)
 				{
-					Transform transform2 = list[j];
+					Transform child = children[j];
 					//x,y,z
-					transform2.localPosition = new Vector3(num + this._StartX + j % this._ItemsWidth * this._SpaceWidth, this._StartY + j / this._ItemsWidth * this._SpaceHeight, 0f);
+					child.localPosition = new Vector3(offsetX + this._StartX + j % this._ItemsWidth * this._SpaceWidth, this._StartY + j / this._ItemsWidth * this._SpaceHeight, 0f);
 				}
 			}
 		}
