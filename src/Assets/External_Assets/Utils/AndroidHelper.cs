@@ -13,8 +13,7 @@ namespace Assets.External_Assets.Utils
 			// Reads Build.VERSION.SDK_INT through JNI; this only works on an Android player.
 			var clazz = AndroidJNI.FindClass("android.os.Build$VERSION");
 			var fieldID = AndroidJNI.GetStaticFieldID(clazz, "SDK_INT", "I");
-			var sdkLevel = AndroidJNI.GetStaticIntField(clazz, fieldID);
-			return sdkLevel;
+			return AndroidJNI.GetStaticIntField(clazz, fieldID);
 		}
 	}
 }

@@ -8,20 +8,19 @@ namespace Assets.External_Assets.Utils
         public static string ColorToHex(Color32 color)
         {
             // Alpha is dropped; 255,0,128 gives "FF0080".
-            string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-            return hex;
+            return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
         }
 
         public static Color UIntToColor(uint color)
         {
 			// Multiplying by 1/255 maps each byte into 0–1.
-			float a = (float)(color >> 24 & 0xFF) *0.00392156862f;
-			float b = (float)(color >> 16 & 0xFF) *0.00392156862f;
-			float g = (float)(color >> 8 & 0xFF) *0.00392156862f;
-			float r = (float)(color & 0xFF) *0.00392156862f;
+			float r = (color >> 24 & 0xFF) *0.00392156862f;
+			float g = (color >> 16 & 0xFF) *0.00392156862f;
+			float b = (color >> 8 & 0xFF) *0.00392156862f;
+			float a = (color & 0xFF) *0.00392156862f;
             // The highest byte goes to red and the lowest to alpha, so the uint is read as
             // RRGGBBAA.
-            return new Color(a, b, g, r);
+            return new Color(r, g, b, a);
         }
 
         public static Color HexToColor(string hex)

@@ -16,39 +16,39 @@ namespace Nordedor.Framework.Utils.Helpers
         /// <summary>
         /// An empty list gives default(T) instead of throwing.
         /// </summary>
-        public static T RandomFromList<T>(List<T> array)
+        public static T RandomFromList<T>(List<T> list)
         {
-            if (array.Count == 0)
+            if (list.Count == 0)
             {
                 return default (T);
             }
-            int num = UnityEngine.Random.Range(0, array.Count);
-            return array[num];
+            int index = UnityEngine.Random.Range(0, list.Count);
+            return list[index];
         }
 
         /// <summary>
         /// Picks distinct indices. If number is larger than the list, the result stops at every
         /// element, in random order.
         /// </summary>
-        public static List<T> RandomFromList<T>(List<T> array, int number)
+        public static List<T> RandomFromList<T>(List<T> list, int number)
         {
             List<T> result = new List<T>();
             List<int> ids = new List<int>();
 
-            if (array.Count > 0 )
+            if (list.Count > 0 )
             {
                 for (int i = 0; i < number; i++)
                 {
-                    int num = UnityEngine.Random.Range(0, array.Count);
+                    int index = UnityEngine.Random.Range(0, list.Count);
 
-                    while (ids.Contains(num))
+                    while (ids.Contains(index))
                     {
-                        num = UnityEngine.Random.Range(0, array.Count);
-                        if (ids.Count >= array.Count) return result;
+                        index = UnityEngine.Random.Range(0, list.Count);
+                        if (ids.Count >= list.Count) return result;
                     }
 
-                    result.Add(array[num]);
-                    ids.Add(num);
+                    result.Add(list[index]);
+                    ids.Add(index);
                             
                 }
 
@@ -66,10 +66,10 @@ namespace Nordedor.Framework.Utils.Helpers
             float t = Time.time;
             if (!m_Dictonary.ContainsKey(id))
             {
-                TimeObject item1 = new TimeObject();
+                TimeObject newItem = new TimeObject();
                 //  чтобы сразу было можно показат
-                item1._time = t - maxTime - 0.01f;
-                m_Dictonary[id] = item1;
+                newItem._time = t - maxTime - 0.01f;
+                m_Dictonary[id] = newItem;
             }
 
             var item = m_Dictonary[id];
@@ -106,8 +106,7 @@ namespace Nordedor.Framework.Utils.Helpers
             float t = Time.time;
             if (!m_Dictonary.ContainsKey(id))
             {
-                TimeObject item1 = new TimeObject();
-                m_Dictonary[id] = item1;
+                m_Dictonary[id] = new TimeObject();
             }
 
             var item = m_Dictonary[id];
@@ -161,9 +160,9 @@ namespace Nordedor.Framework.Utils.Helpers
             {
                 // Fisher-Yates step: index from i to count - 1.
                 int index = i + UnityEngine.Random.Range(0, count - i);
-                T local = array[index];
+                T swapped = array[index];
                 array[index] = array[i];
-                array[i] = local;
+                array[i] = swapped;
             }
         }
 
@@ -173,9 +172,9 @@ namespace Nordedor.Framework.Utils.Helpers
             for (int i = 0; i < count; i++)
             {
                 int index = i + UnityEngine.Random.Range(0, count - i);
-                T local = list[index];
+                T swapped = list[index];
                 list[index] = list[i];
-                list[i] = local;
+                list[i] = swapped;
             }
 
         }
@@ -192,14 +191,14 @@ namespace Nordedor.Framework.Utils.Helpers
 
         public static T RandomObject<T>(params T[] args)
         {
-            int num = UnityEngine.Random.Range(0, args.Length);
-            return args[num];
+            int index = UnityEngine.Random.Range(0, args.Length);
+            return args[index];
         }
 
         public static T RandomFromArray<T>(T[] array)
         {
-            int num = UnityEngine.Random.Range(0, array.Length);
-            return array[num];
+            int index = UnityEngine.Random.Range(0, array.Length);
+            return array[index];
         }
 
         public static Vector2 OutsideCirclePos(float CircleRadius, float MaxDistance)

@@ -35,15 +35,13 @@ namespace Assets.External_Assets.Utils.time.timeManager
             }
         }
 
-        public void Execute(TimerInfoVO timeiInfoVo)
+        public void Execute(TimerInfoVO timerInfoVo)
         {
             // Runs in insertion order; the count is read each pass, so a callback that adds or
             // removes callbacks changes who runs in this pass.
             for (int i = 0; i < m_UniqueActions.Count; i++)
             {
-                Action<TimerInfoVO> action = m_UniqueActions[i];
-
-                action(timeiInfoVo);
+                m_UniqueActions[i](timerInfoVo);
             }
         }
     }

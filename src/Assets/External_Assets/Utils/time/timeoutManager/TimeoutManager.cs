@@ -43,8 +43,8 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
         {
             // Removes only the first element with this callback; with none found, Remove gets null
             // and nothing changes.
-            TimeoutElement m_element = m_sortedList.Find(x => x._CallBack == action) ?? m_Wait.Find(x => x._CallBack == action);
-            Remove(m_element);
+            TimeoutElement element = m_sortedList.Find(x => x._CallBack == action) ?? m_Wait.Find(x => x._CallBack == action);
+            Remove(element);
         }
 
         private List<TimeoutElement> m_sortedList;
