@@ -35,17 +35,17 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
         {
             //TestDevice adRequest
 
-            var b = new AdRequest.Builder();
+            var builder = new AdRequest.Builder();
 
-            b.AddTestDevice("SIMULATOR");
-            b.AddTestDevice("TEST_DEVICE_ID");
-            b.AddKeyword("game");
-            b.SetGender(Gender.Male)
+            builder.AddTestDevice("SIMULATOR");
+            builder.AddTestDevice("TEST_DEVICE_ID");
+            builder.AddKeyword("game");
+            builder.SetGender(Gender.Male)
                 .SetBirthday(new DateTime(1985, 1, 1))
                 .TagForChildDirectedTreatment(true)
                 .AddExtra("color_bg", "9B30FF");
 
-            return b.Build();
+            return builder.Build();
         }
         
         //Prod mode
@@ -533,11 +533,11 @@ public class AnalyticsManager : MonoBehaviour, IInspectable
 		if (starsGained > 0)
         {
 			var index = SpotIt.GetLevelIndex(ID);
-        	var Level = SpotIt.GetLevel(index);
-        	LogEvent("V2_LvlSuccess_" + Level.Stars, index.ToString(), string.Empty);
+        	var level = SpotIt.GetLevel(index);
+        	LogEvent("V2_LvlSuccess_" + level.Stars, index.ToString(), string.Empty);
 			// {1:000} pads to three digits. For example, Stars 2 and a cumulative count of 7 give
 			// "testV4_2star_L_007".
-			LogEvent(string.Format("testV4_{0}star_L_{1:000}", Level.Stars, SpotIt.GetFunnelCumulative(Level.Stars))
+			LogEvent(string.Format("testV4_{0}star_L_{1:000}", level.Stars, SpotIt.GetFunnelCumulative(level.Stars))
 				, "empty", string.Empty);
 		}
     }

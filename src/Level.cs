@@ -181,9 +181,7 @@ public class Level : MonoBehaviour
         if(stars < 0)
             stars = Stars;
         
-		int res = SpotIt.DIFFERENCES_PER_STAR_INITIAL;
-        res = Mathf.Max(0, res - stars * SpotIt.DIFFERENCES_PER_STAR_DROPDOWN);
-        return res;
+        return Mathf.Max(0, SpotIt.DIFFERENCES_PER_STAR_INITIAL - stars * SpotIt.DIFFERENCES_PER_STAR_DROPDOWN);
     }
     
     /// <summary>
@@ -194,14 +192,14 @@ public class Level : MonoBehaviour
     {
         // Each star segment fills 0.33 of the bar, so a full bar is 0.99. Finds beyond the third
         // star's share are not shown.
-        float f = 0;
+        float fill = 0;
         // First star
         for(int i = 0; i < PairsPerStar(0); i++)
         {
             if(revealedDiffs > 0)
             {
                 revealedDiffs--;
-                f += 1.0f / PairsPerStar(0) * 0.33f;
+                fill += 1.0f / PairsPerStar(0) * 0.33f;
             }
         }
         // Second star
@@ -210,7 +208,7 @@ public class Level : MonoBehaviour
             if(revealedDiffs > 0)
             {
                 revealedDiffs--;
-                f += 1.0f / PairsPerStar(1) * 0.33f;
+                fill += 1.0f / PairsPerStar(1) * 0.33f;
             }
         }
 		// Last star
@@ -219,11 +217,11 @@ public class Level : MonoBehaviour
             if(revealedDiffs > 0)
             {
                 revealedDiffs--;
-                f += 1.0f / PairsPerStar(2) * 0.33f;
+                fill += 1.0f / PairsPerStar(2) * 0.33f;
             }
         }
         
-        LevelScreen.Instance.m_LevelProgress.Set(f);
+        LevelScreen.Instance.m_LevelProgress.Set(fill);
     }
 
     #endregion

@@ -74,7 +74,7 @@ public class LevelScreen : View, IPointerDownHandler, IPointerUpHandler
             int maxStars = SpotIt.GetLevelCount() * SpotIt.MAX_STARS_PER_LEVEL;
 
             // Set the level progress based on the data.
-            m_TotalProgress.text = string.Format("{0}/{1}", totalStars - (gainedStars ? 3 : 0), maxStars);
+            m_TotalProgress.text = string.Format("{0}/{1}", totalStars - (gainedStars ? SpotIt.MAX_STARS_PER_LEVEL : 0), maxStars);
 
             // Only x moves; the panel slides horizontally to the configured offset and keeps its
             // y.
@@ -483,8 +483,8 @@ public class LevelScreen : View, IPointerDownHandler, IPointerUpHandler
             if (highlight.localScale.x <= 1.0f) m_Highlights_Fade = false;
 
             float delta = Time.deltaTime * m_HintsHighlightAnimSpeed * (m_Highlights_Fade == false ? 1.0f : -1.0f);
-            float sine = Mathf.Min(m_HintsHighlightMaxScale, Mathf.Max(1, highlight.localScale.x + delta));
-            highlight.localScale = new Vector3(sine, sine, sine);
+            float scale = Mathf.Min(m_HintsHighlightMaxScale, Mathf.Max(1, highlight.localScale.x + delta));
+            highlight.localScale = new Vector3(scale, scale, scale);
         }
     }
 

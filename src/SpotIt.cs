@@ -42,7 +42,7 @@ public class SpotIt : MonoBehaviour
   public static int DIFFERENCES_PER_STAR_DROPDOWN { get { return 1; } }
   public static float MAX_TAPS_PER_SECOND { get { return 2f; } }
 
-  public static int HITS_PER_RV { get { return 3; } }
+  public static int HINTS_PER_RV { get { return 3; } }
 
   public static SpotIt Instance = null;
   public static bool IsAudioOn { get; private set; }
@@ -153,7 +153,7 @@ public class SpotIt : MonoBehaviour
   }
 
   /// <summary>
-  /// Returns whether a hint was available before this call; a refill sets hints to HITS_PER_RV
+  /// Returns whether a hint was available before this call; a refill sets hints to HINTS_PER_RV
   /// rather than adding, and shows the refill popup.
   /// </summary>
   public static bool UseFreeHint(bool refill = false)
@@ -161,7 +161,7 @@ public class SpotIt : MonoBehaviour
     bool targetConsumed = (m_SaveData.Hints > 0);
     if (refill)
     {
-      m_SaveData.Hints = HITS_PER_RV;
+      m_SaveData.Hints = HINTS_PER_RV;
       LevelScreen.Instance.m_HintsPopupGo.SetActive(true);
     }
     else
@@ -176,8 +176,7 @@ public class SpotIt : MonoBehaviour
 
   public static Level GetLevel(int idx)
   {
-    Level level = m_Levels[idx];
-    return level;
+    return m_Levels[idx];
   }
 
   public static int GetLevelIndex(string ID)
@@ -216,8 +215,7 @@ public class SpotIt : MonoBehaviour
 
   public static Level GetLevel(string ID)
   {
-    Level level = m_Levels.FirstOrDefault(l => l.ID == ID);
-    return level;
+    return m_Levels.FirstOrDefault(l => l.ID == ID);
   }
 
   public static void ToogleAudio()
@@ -405,7 +403,7 @@ public class SpotIt : MonoBehaviour
     /// <summary>
     /// New saves start with a full set of hints.
     /// </summary>
-    public int Hints = HITS_PER_RV;
+    public int Hints = HINTS_PER_RV;
 
     /// <summary>
     /// Only read by MigrateOldData.
