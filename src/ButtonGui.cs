@@ -3,11 +3,11 @@ using UnityEngine;
 public class ButtonGui
 {
     public Rect rec;
-    public GUIContent context ;
+    public GUIContent content ;
 
-    public ButtonGui( Rect rec , GUIContent context)
+    public ButtonGui( Rect rec , GUIContent content)
     {
         this.rec =  rec;
-        this.context = context;
+        this.content = content;
     }
 }

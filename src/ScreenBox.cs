@@ -28,7 +28,7 @@ public class ScreenBox : MonoBehaviour
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "Interest");
 
             ButtonGui closeBtn = AddButton("Close");
-            if (GUI.Button(closeBtn.rec, closeBtn.context))
+            if (GUI.Button(closeBtn.rec, closeBtn.content))
             {
                 CloseClick();
             }
@@ -51,7 +51,7 @@ public class ScreenBox : MonoBehaviour
             }
 
             ButtonGui closeBtn = AddButton("Close");
-            if (GUI.Button(closeBtn.rec, closeBtn.context))
+            if (GUI.Button(closeBtn.rec, closeBtn.content))
             {
                 CloseVideo();
             }
@@ -79,11 +79,11 @@ public class ScreenBox : MonoBehaviour
 
     public ButtonGui AddButton(string text)
     {
-        GUIContent context = new GUIContent();
-        context.text = text;
+        GUIContent content = new GUIContent();
+        content.text = text;
         // A fixed 200x200 button whose top-left corner is 100 px above and left of the screen
         // centre, not centred on it.
-        return new ButtonGui( new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200, 200) , context);
+        return new ButtonGui( new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200, 200) , content);
     }
 
     private void CloseClick()

@@ -257,10 +257,10 @@ public class TestingScene : MonoBehaviour
         // A SpecificAdUnit sender overrides whatever the first attempt found.
         try
         {
-            SpecificAdUnit local = sender as SpecificAdUnit;
-            if (local != null)
+            SpecificAdUnit specificAdUnit = sender as SpecificAdUnit;
+            if (specificAdUnit != null)
             {
-                unit = local;
+                unit = specificAdUnit;
             }
         }
         catch (Exception e)
@@ -288,10 +288,10 @@ public class TestingScene : MonoBehaviour
 
         try
         {
-            SpecificAdUnit local = sender as SpecificAdUnit;
-            if (local != null)
+            SpecificAdUnit specificAdUnit = sender as SpecificAdUnit;
+            if (specificAdUnit != null)
             {
-                unit = local;
+                unit = specificAdUnit;
             }
         }
         catch (Exception e)
