@@ -9,10 +9,9 @@ public class ShaderRotation : UpdateInEditor
 {
     public float _RotationSpeed;
     /// <summary>
-    /// Holds the accumulated rotation value, not a speed; it grows each frame by _RotationSpeed per
-    /// second.
+    /// The accumulated rotation; it grows each frame by _RotationSpeed per second.
     /// </summary>
-    float m_currentRotationSpeed;
+    float m_currentRotation;
     Material m_Material;
     SpriteRenderer m_spriteRenderer;
     Image m_image;
@@ -57,9 +56,9 @@ public class ShaderRotation : UpdateInEditor
 
         // The value sent is the one from before this frame's increment, so the shader runs one
         // frame behind.
-        m_Material.SetFloat("_rZ",m_currentRotationSpeed);
+        m_Material.SetFloat("_rZ",m_currentRotation);
 
-        m_currentRotationSpeed+=GetDeltaTime() * _RotationSpeed;
+        m_currentRotation+=GetDeltaTime() * _RotationSpeed;
 
         if (m_spriteRenderer != null) {
             m_spriteRenderer.sharedMaterial = m_Material;
