@@ -23,7 +23,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_AdsHelperVideoCascadeShowsTheFirstUnitOfItsOrderOnceItsNetworkIsUp()
+        public void AdsHelperVideoCascadeShowsTheFirstUnitOfItsOrderOnceItsNetworkIsUp()
         {
             NewScene();
             var helper = new GameObject("AdsHelper").AddComponent<AdsHelper>();
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_UnitLoadWaitsForItsEngineAndLoadsOnceWhenItIsReady()
+        public void UnitLoadWaitsForItsEngineAndLoadsOnceWhenItIsReady()
         {
             var factory = NewScene();
             factory.Ready = false;
@@ -60,7 +60,7 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void L2_CascadeShowsTheFirstReadyUnitInCascadeOrderSkippingUnknownNames(bool video)
+        public void CascadeShowsTheFirstReadyUnitInCascadeOrderSkippingUnknownNames(bool video)
         {
             var factory = NewScene();
             var cascade = new List<string> { "C", "Nope", "B", "A" };
@@ -91,7 +91,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_CascadeEntryWithoutAUnitClassStopsTheBuild()
+        public void CascadeEntryWithoutAUnitClassStopsTheBuild()
         {
             var factory = NewScene();
             var units = new List<SpecificAdUnit> { new SpecificAdUnit { Network = AdNetwork.AdColony, Type = AdType.Interest, UnitName = "A" } };
@@ -99,7 +99,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_InterstitialShowsOncePerPlacementGapAndAFailedPassKeepsTheGapOpen()
+        public void InterstitialShowsOncePerPlacementGapAndAFailedPassKeepsTheGapOpen()
         {
             var factory = NewScene();
             var ad = new CascadeInterestial(FakeFactory.Units(AdType.Interest, 1), new List<string> { "A" }, factory,
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_RewardedVideoReportsWhetherEachShowWasRewardedAndReloadsOnClose()
+        public void RewardedVideoReportsWhetherEachShowWasRewardedAndReloadsOnClose()
         {
             var factory = NewScene();
             var video = new CascadeRewardedVideo(FakeFactory.Units(AdType.RewardedVideo, 1), new List<string> { "A" }, factory);
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_InterstitialUnitReloadsWhenClosedEmptyOrAskedWhileEmpty()
+        public void InterstitialUnitReloadsWhenClosedEmptyOrAskedWhileEmpty()
         {
             var factory = NewScene();
             var unit = new AdMobInterestialAdUnit(FakeFactory.Units(AdType.Interest, 1)[0], factory);
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L2_BannerCountsItsUnitsFailuresUntilOverloadedAndIgnoresOtherUnits()
+        public void BannerCountsItsUnitsFailuresUntilOverloadedAndIgnoresOtherUnits()
         {
             var factory = NewScene();
             var banner = new CascadeBanner(FakeFactory.Units(AdType.Banner, 2), new List<string> { "A", "B" }, factory, 2);

@@ -16,7 +16,7 @@ namespace Tests
     public class AdSettingsTests
     {
         [Fact]
-        public void L1_BundlesAndUnitsAreAddedRenamedAndDeletedAcrossNetworks()
+        public void BundlesAndUnitsAreAddedRenamedAndDeletedAcrossNetworks()
         {
             var s = Scenes.AdSettings();
             s.AddBundle("bundleC");
@@ -37,7 +37,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_NewBundleClonesTheFirstBundleOnEnabledNetworksOnly()
+        public void NewBundleClonesTheFirstBundleOnEnabledNetworksOnly()
         {
             var s = Scenes.AdSettings();
             s._AdNetworkSettings.First(x => x.Network == AdNetwork.Unity).Enabled = false;
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_RenamedBundleMovesToTheEndWithItsSettings()
+        public void RenamedBundleMovesToTheEndWithItsSettings()
         {
             var s = Scenes.AdSettings();
             s.ChangeBundle("bundleA", "bundleZ");
@@ -82,7 +82,7 @@ namespace Tests
         [InlineData(AdNetwork.AdMob)]
         [InlineData(AdNetwork.AppLovin)]
         [InlineData(AdNetwork.Tapjoy)]
-        public void L1_NetworkSettingsSurviveSerializationWithTheirOwnType(AdNetwork network)
+        public void NetworkSettingsSurviveSerializationWithTheirOwnType(AdNetwork network)
         {
             var source = ScriptableObject.CreateInstance<AdNetworkSettings>();
             source.Network = network;
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_UnitIdSettingsLookUpIdsInTheActiveBundleAndNewBundlesCopyTheFirst()
+        public void UnitIdSettingsLookUpIdsInTheActiveBundleAndNewBundlesCopyTheFirst()
         {
             var s = new AdUnitIdSettings();
             var unit = new SpecificAdUnit { Network = AdNetwork.AdMob, Type = AdType.Banner, UnitName = "Banner" };
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L1_UnitIdSettingsRejectUnknownBundlesNoActiveBundleAndAnEqualUnit()
+        public void UnitIdSettingsRejectUnknownBundlesNoActiveBundleAndAnEqualUnit()
         {
             var s = new AdUnitIdSettings();
             var unit = new SpecificAdUnit { Network = AdNetwork.AdMob, Type = AdType.Banner, UnitName = "Banner" };
@@ -139,7 +139,7 @@ namespace Tests
         [InlineData(AdNetwork.Unity, AdType.Banner, "Banner", false)]
         [InlineData(AdNetwork.AdMob, AdType.Interest, "Banner", false)]
         [InlineData(AdNetwork.AdMob, AdType.Banner, "Other", false)]
-        public void L1_SpecificAdUnitsAreEqualByNetworkTypeAndNameWhateverTheirId(AdNetwork network, AdType type, string name, bool equal)
+        public void SpecificAdUnitsAreEqualByNetworkTypeAndNameWhateverTheirId(AdNetwork network, AdType type, string name, bool equal)
         {
             var unit = new SpecificAdUnit { Network = AdNetwork.AdMob, Type = AdType.Banner, UnitName = "Banner", UnitId = "id1" };
             var other = new SpecificAdUnit { Network = network, Type = type, UnitName = name, UnitId = "id2" };

@@ -1,4 +1,4 @@
-// The ads test scene's jobs (JOBS.md T1-T2), on the scene the player builds.
+// The ads test scene's jobs, on the scene the player builds.
 using Xunit;
 using static Tests.Launch;
 
@@ -7,7 +7,7 @@ namespace Tests
     public class AdsTestSceneTests
     {
         [Fact]
-        public void T1_EachUnitHasAButtonShowingItsOwnUnitWithLoggedEvents()
+        public void EachUnitHasAButtonShowingItsOwnUnitWithLoggedEvents()
         {
             using var app = new Launch("adstest");
             Assert.Contains("AdsTest: OnAdLoaded Name: AdMobInterest", app.Do("wait 1"));
@@ -21,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_CascadeButtonsRunTheHelperCascadesAndWriteTheVideoResult()
+        public void CascadeButtonsRunTheHelperCascadesAndWriteTheVideoResult()
         {
             using var app = new Launch("adstest");
             app.Do("wait 1");

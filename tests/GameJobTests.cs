@@ -1,4 +1,4 @@
-// One test a game job (JOBS.md G1-G14), on the scene the player builds, driven as a user types.
+// One test a game job, on the scene the player builds, driven as a user types.
 using UnityEngine;
 using Xunit;
 using static Tests.Launch;
@@ -13,7 +13,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G1_LaunchListsLevelsWithSavedStarsFrameAndTotal()
+        public void LaunchListsLevelsWithSavedStarsFrameAndTotal()
         {
             using var app = new Launch("game", "{Version:'1.0',LevelsData:[" + Level(0, 12) + "," + Level(1, 5) + "]}");
             Assert.True(Shown("LevelBotton-0/GoldenFrame") && Shown("LevelBotton-0/Stars/Star3"));
@@ -25,7 +25,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G2_PreviewOpensItsLevel()
+        public void PreviewOpensItsLevel()
         {
             using var app = new Launch("game");
             app.Do("click LevelBotton-1");
@@ -35,7 +35,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G3_FindRevealsPairOnceFillsBarEarnsStarAndSaves()
+        public void FindRevealsPairOnceFillsBarEarnsStarAndSaves()
         {
             using var app = new Launch("game");
             app.Open(0);
@@ -50,7 +50,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G4_MissMarksBothPicturesSoundsWrongShakesAndBlocksTaps()
+        public void MissMarksBothPicturesSoundsWrongShakesAndBlocksTaps()
         {
             using var app = new Launch("game");
             app.Open(0);
@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G5_HintHighlightsFirstUnfoundPairUntilFound()
+        public void HintHighlightsFirstUnfoundPairUntilFound()
         {
             using var app = new Launch("game");
             app.Open(0);
@@ -78,7 +78,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G6_NoHintsLeftOfflineDialogThenWatchedVideoRefillsThree()
+        public void NoHintsLeftOfflineDialogThenWatchedVideoRefillsThree()
         {
             using var app = new Launch("game", "{Version:'1.0',Hints:0}");
             app.Open(0);
@@ -93,7 +93,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G7_ThreeStarsFinishPanelThenNextAnimatesStarsIn()
+        public void ThreeStarsFinishPanelThenNextAnimatesStarsIn()
         {
             using var app = new Launch("game");
             app.Open(0);
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G8_SoundSwitchIsKeptAcrossLaunches()
+        public void SoundSwitchIsKeptAcrossLaunches()
         {
             using var app = new Launch("game");
             app.Open(0);
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G9_BackKeyLevelToSelectionToExitPopupWhoseYesQuits()
+        public void BackKeyLevelToSelectionToExitPopupWhoseYesQuits()
         {
             using var app = new Launch("game");
             app.Open(0);
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G10_RateUsReplacesInterstitialAndRateOpensStore()
+        public void RateUsReplacesInterstitialAndRateOpensStore()
         {
             using var app = new Launch("game", "{Version:'1.0',Rated:1,TimeVO:{_ExpiredTimer:{rateUs:{}}}}");
             app.Open(0);
@@ -150,7 +150,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G11_KeptBundleBannerLiftsUiInterstitialOnReturnThenGated()
+        public void KeptBundleBannerLiftsUiInterstitialOnReturnThenGated()
         {
             Random.InitState(1);
             string kept = Random.value > 0.5f ? "bundleA" : "bundleB"; // not the one a new pick takes
@@ -169,7 +169,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G12_ScreensStartsSuccessFunnelAndBoosterGoToAnalytics()
+        public void ScreensStartsSuccessFunnelAndBoosterGoToAnalytics()
         {
             using var app = new Launch("game");
             string log = app.Open(0) + app.Find(5) + app.Do("click HintButton", "back") + app.Open(0);
@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G13_ProgressSurvivesRestartAndOldSaveIsMigrated()
+        public void ProgressSurvivesRestartAndOldSaveIsMigrated()
         {
             using (var app = new Launch("game"))
             {
@@ -194,7 +194,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G14_DeletePrefabsClearsSavedData()
+        public void DeletePrefabsClearsSavedData()
         {
             using var app = new Launch("game", "{Version:'1.0',LevelsData:[" + Level(0, 12) + "]}");
             AnalyticsManager.Instance.DeletePrefabs();

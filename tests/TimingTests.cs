@@ -15,7 +15,7 @@ namespace Tests
     public class TimingTests
     {
         [Fact]
-        public void L3_CallBackManagerRunsACallbackAfterItsDelayAndRepeatsIt()
+        public void CallBackManagerRunsACallbackAfterItsDelayAndRepeatsIt()
         {
             EngineHost.LoadScene(() => { });
             var manager = new GameObject("CallBacks").AddComponent<CallBackManager>();
@@ -28,7 +28,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L3_TimeoutEngineRunsDueCallbacksInTimeOrderAndNeverRemovedOnes()
+        public void TimeoutEngineRunsDueCallbacksInTimeOrderAndNeverRemovedOnes()
         {
             EngineHost.LoadScene(() => { });
             var engine = new TimeoutEngine();
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L3_TimersExpireOnTheWallClockAndAreKeptInTheSavedVO()
+        public void TimersExpireOnTheWallClockAndAreKeptInTheSavedVO()
         {
             EngineHost.LoadScene(() => { });
             var vo = new TimeManagerVO();
@@ -87,7 +87,7 @@ namespace Tests
         [Theory]
         [InlineData(0f)]
         [InlineData(1f)]
-        public void L4_TimingWrapperPlaysItsCurveOnceThenSignalsCompletionOnce(float sequenceDelay)
+        public void TimingWrapperPlaysItsCurveOnceThenSignalsCompletionOnce(float sequenceDelay)
         {
             var timing = new W { _AnimationType = W.ANIMATION_TYPE.LINEAR, _Repeats = 1, _TimesSequenceDelay = sequenceDelay };
             int completed = 0;
@@ -107,13 +107,13 @@ namespace Tests
         [InlineData(W.ANIMATION_TYPE.COS, 0.5f, 0f)]
         [InlineData(W.ANIMATION_TYPE.LINEAR, 0.3f, 0.3f)]
         [InlineData(W.ANIMATION_TYPE.DIGITAL, 0.75f, 0f)]
-        public void L4_EachCurveTypeShapesTheProgress(W.ANIMATION_TYPE type, float t, float expected)
+        public void EachCurveTypeShapesTheProgress(W.ANIMATION_TYPE type, float t, float expected)
         {
             Assert.Equal(expected, W.GetOverrideTime(t, type), 3);
         }
 
         [Fact]
-        public void L4_CustomCurveReplacesTheCurveType()
+        public void CustomCurveReplacesTheCurveType()
         {
             var timing = new W { _CustomAnimation = true, _CustomCurve = AnimationCurve.Linear(0, 1, 1, 0), _Repeats = 1 };
             timing.OnEnable();
@@ -125,7 +125,7 @@ namespace Tests
         [InlineData(W.START_TIME.START_ONCE)]
         [InlineData(W.START_TIME.RANDOM)]
         [InlineData(W.START_TIME.RANDOM_ONCE)]
-        public void L4_StartTypeDecidesWhereAnEnableStartsTheCurve(W.START_TIME start)
+        public void StartTypeDecidesWhereAnEnableStartsTheCurve(W.START_TIME start)
         {
             var timing = new W { _AnimationType = W.ANIMATION_TYPE.LINEAR, _Duration = 4, _StartType = start };
             UnityEngine.Random.InitState(7);
@@ -148,7 +148,7 @@ namespace Tests
         [InlineData(2, 0f, 1f, 9)]
         [InlineData(0, 0f, 0f, 1)]
         [InlineData(-1, 0f, 0f, -1)]
-        public void L4_ProgressCompletesAfterItsRunsAndDelays(int times, float firstDelay, float delay, int updates)
+        public void ProgressCompletesAfterItsRunsAndDelays(int times, float firstDelay, float delay, int updates)
         {
             var progress = new ProgressT();
             progress.SetSettings(times, firstDelay, delay);
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public void L4_SequenceWaitsItsDelayBetweenPlaysWithoutTheFirstDelay()
+        public void SequenceWaitsItsDelayBetweenPlaysWithoutTheFirstDelay()
         {
             var sequence = new ProgressTWithSequence();
             sequence.SetSettings(1, 0f, 1f, -1, 1f);
