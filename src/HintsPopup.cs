@@ -17,7 +17,7 @@ public class HintsPopup : MonoBehaviour
 
   EAnimState animState;
   RectTransform myTransform;
-  Vector2 mySpeed;
+  Vector2 myVelocity;
   float waitingTimer;
 
   void Awake()
@@ -47,7 +47,7 @@ public class HintsPopup : MonoBehaviour
       float scale = (1f - dist / totalDist) * maxScale;
       // speed is the SmoothDamp smooth time, so larger values move more slowly; 65535 effectively
       // removes the speed cap.
-      myTransform.anchoredPosition = Vector2.SmoothDamp(myTransform.anchoredPosition, to.anchoredPosition, ref mySpeed, speed, 65535f, Time.deltaTime);
+      myTransform.anchoredPosition = Vector2.SmoothDamp(myTransform.anchoredPosition, to.anchoredPosition, ref myVelocity, speed, 65535f, Time.deltaTime);
       myTransform.localScale = new Vector3(scale, scale, scale);
       // SmoothDamp only approaches the target, so a 2 unit tolerance is needed to finish.
       if (dist < 2.0f)
@@ -60,7 +60,7 @@ public class HintsPopup : MonoBehaviour
       //Fade Out
       float dist = Vector2.Distance(myTransform.anchoredPosition, from.anchoredPosition);
       float scale = (dist / totalDist) * maxScale;
-      myTransform.anchoredPosition = Vector2.SmoothDamp(myTransform.anchoredPosition, from.anchoredPosition, ref mySpeed, speed, 65535f, Time.deltaTime);
+      myTransform.anchoredPosition = Vector2.SmoothDamp(myTransform.anchoredPosition, from.anchoredPosition, ref myVelocity, speed, 65535f, Time.deltaTime);
       myTransform.localScale = new Vector3(scale, scale, scale);
       if (dist < 2.0f)
       {

@@ -39,7 +39,7 @@ public class Level : MonoBehaviour
     /// <summary>
     /// Stars at StartLevel. OnSucceed reports Stars minus this, i.e. stars gained in this session.
     /// </summary>
-    private int sessionStars = 0;
+    private int starsAtStart = 0;
     
     public void Initialize()
     {
@@ -66,7 +66,7 @@ public class Level : MonoBehaviour
             p.LevelStarted(DifferenceRevealed);
         }
 
-        sessionStars = Stars;
+        starsAtStart = Stars;
     }
     /// <summary>
     /// Turns off pair handling
@@ -108,10 +108,10 @@ public class Level : MonoBehaviour
 		    OnRevealed();
 	    }
 
-		// Revealed changes only when a star is awarded, so revealed minus delta counts the finds
-		// since the last star.
+		// Revealed changes only when a star is awarded, so revealed minus lastRevealed counts the
+		// finds since the last star.
 		int revealed = 0;
-		int delta = Revealed;
+		int lastRevealed = Revealed;
 		foreach(DifferencePair p in m_DifferencePairs)
 		{
 			if(p.IsRevealed)
@@ -120,19 +120,19 @@ public class Level : MonoBehaviour
 			}
 		}
         
-        // If delta is at least what is needed for a star
-        if(revealed - delta >= PairsPerStar())
+        // If the finds since the last star are at least what is needed for a star
+        if(revealed - lastRevealed >= PairsPerStar())
         {
             Vector3 target = LevelScreen.Instance.m_LevelProgress.transform.Find("Star").position;
             LevelScreen.Instance.m_LevelProgress.StartCoroutine(LevelScreen.Instance.m_LevelProgress.FlyStar_Coroutine(position, target));
             Revealed = revealed;
             Stars = RevealedToStars();
 
-            OnSucceed.Invoke(m_ID, Stars - sessionStars);
+            OnSucceed.Invoke(m_ID, Stars - starsAtStart);
         }
 		else if (m_DifferencePairs.Length == revealed)
         {
-            OnSucceed.Invoke(m_ID, Stars - sessionStars);
+            OnSucceed.Invoke(m_ID, Stars - starsAtStart);
         }
         
         UpdateProgress(revealed);
